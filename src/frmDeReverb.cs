@@ -1,5 +1,3 @@
-using DeReverbAI.ML;
-using DeReverbAI.Utils;
 using NAudio.Wave;
 using System;
 using System.Windows.Forms;
