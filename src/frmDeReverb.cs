@@ -218,8 +218,10 @@ namespace DeReverbAI
 		{
 			if (session != null && session.GetSessionState()== Session.SessionState.Ready && saveFileDialog1.ShowDialog() == DialogResult.OK)
 			{
-				session.Save(saveFileDialog1.FileName, 160000);
-				MessageBox.Show("File saved correctly to: \n" + saveFileDialog1.FileName, "Save", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				if (session.Save(saveFileDialog1.FileName, 160000))
+					MessageBox.Show("File saved correctly to: \n" + saveFileDialog1.FileName, "Save", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				else
+					MessageBox.Show(session.LastError, "Save", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
