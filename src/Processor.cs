@@ -216,9 +216,9 @@ namespace DeReverbAI
                         if (firstBlock)
                         {
                             // The first block keeps its leading edge because no earlier block
-                            // overlaps it; its whole output is added.
+                            // overlaps it; its end fades out like every later block.
                             outputStart = 0;
-                            copyLength = outputSize;
+                            copyLength = lastInput ? outputSize : removeSize + leftOutputSize;
                         }
                         else if (lastInput)
                         {
@@ -239,13 +239,10 @@ namespace DeReverbAI
                         outputIndex = i + outputStart;
 
                         // Apply fade-in and fade-out to the valid region
-                        // Skip fades for the first block, no fade-out for the last block
-                        if (!firstBlock)
-                        {
-                            // Fade-in and fade-out are linear over the same length, so in the
-                            // overlap of two blocks the gains sum to 1.
-                            ApplyFades(outputBlock, outputStart, copyLength, fadeSize, !lastInput);
-                        }
+                        // No fade-in for the first block, no fade-out for the last block.
+                        // Fade-in and fade-out are linear over the same length, so in the
+                        // overlap of two blocks the gains sum to 1.
+                        ApplyFades(outputBlock, outputStart, copyLength, fadeSize, !firstBlock, !lastInput);
 
                         // Overlap-add directly into ProcessedPcm with overwriting protection
                         for (int j = 0; j < copyLength; j++)
@@ -262,6 +259,7 @@ namespace DeReverbAI
                         _processedSamples += copyLength;
 
                         firstBlock = false;
+                        if (lastInput) break;
                     }
                 }
 
@@ -278,10 +276,10 @@ namespace DeReverbAI
         }
 
         // Helper method to apply fades
-        private void ApplyFades(float[] buffer, int offset, int length, int fadeSamples, bool fadeOut = true)
+        private void ApplyFades(float[] buffer, int offset, int length, int fadeSamples, bool fadeIn = true, bool fadeOut = true)
         {
             // Fade-in
-            for (int i = 0; i < fadeSamples && i < length; i++)
+            for (int i = 0; fadeIn && i < fadeSamples && i < length; i++)
             {
                 // Starts at 0, so the first sample of every faded block is silenced.
                 float fadeFactor = (float)i / fadeSamples;
