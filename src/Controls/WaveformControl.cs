@@ -23,7 +23,17 @@ namespace DeReverbAI.Controls
 
         #region Public settings
         /// <summary>PCM source (original + processed).</summary>
-        public IPcmProvider Source { get; set; }
+        public IPcmProvider Source
+        {
+            get => _source;
+            set
+            {
+                _source = value;
+                // A new source needs its own peaks.
+                ClearCache();
+            }
+        }
+        private IPcmProvider _source;
 
         /// <summary>Current left‑most interleaved sample index.</summary>
         public long StartSample { get; set; }
@@ -202,8 +212,7 @@ namespace DeReverbAI.Controls
             if (_cachedBlockCount != blockCount)
             {
                 _cachedBlockCount = blockCount;
-                // The array is rebuilt only when the block count changes. A new Source with the
-                // same length keeps the old peaks.
+                // The array is rebuilt when the block count changes or a new Source is set.
                 _origBlockCache = Enumerable.Repeat(-1f, blockCount).ToArray();
                 _procBlockCache = Enumerable.Repeat(-1f, blockCount).ToArray();
             }

@@ -1,0 +1,68 @@
+using DeReverbAI.Controls;
+using System.Drawing;
+using Xunit;
+
+namespace DeReverbAI.Tests
+{
+    public class WaveformTests
+    {
+        private class Pcm : IPcmProvider
+        {
+            public Pcm(float level) { OriginalPcm = Enumerable.Repeat(level, 441000).ToArray(); }
+            public float[] OriginalPcm { get; }
+            public float[] ProcessedPcm => OriginalPcm;
+            public int SampleRate => 44100;
+            public int Channels => 1;
+            public void Dispose() { }
+        }
+
+        private class Waveform : WaveformControl
+        {
+            public void Drag(int fromX, int toX)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, fromX, 10, 0));
+                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, toX, 10, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, toX, 10, 0));
+            }
+        }
+
+        private static Color PixelNearTop(WaveformControl waveform)
+        {
+            using var bitmap = new Bitmap(200, 100);
+            waveform.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 100));
+            return bitmap.GetPixel(50, 8);
+        }
+
+        [Fact]
+        public void A_new_source_of_the_same_length_shows_its_own_peaks()
+        {
+            using var waveform = new WaveformControl { Size = new Size(200, 100), SamplesPerPixel = 441 };
+            waveform.Source = new Pcm(0.9f);
+            Color loud = PixelNearTop(waveform);
+            waveform.Source = new Pcm(0.1f);
+            Assert.NotEqual(loud.ToArgb(), PixelNearTop(waveform).ToArgb());
+            Assert.Equal(loud.ToArgb(), Color.FromArgb(50, 115, 220).ToArgb());
+        }
+
+        [Fact]
+        public void Dragging_pans_and_a_click_moves_the_cursor_unless_cancelled()
+        {
+            using var waveform = new Waveform { Size = new Size(200, 100), SamplesPerPixel = 441, Source = new Pcm(0.5f) };
+            float? movedTo = null;
+            bool cancel = false;
+            waveform.PlaybackCursorMove += (float secs, ref bool c) => { movedTo = secs; c = cancel; };
+
+            waveform.Drag(100, 50);
+            Assert.Equal(50 * 441, waveform.StartSample);
+            Assert.Null(movedTo);
+
+            waveform.Drag(20, 20);
+            Assert.Equal(0.7f, movedTo!.Value, 3);
+            Assert.Equal(70 * 441, waveform.PlaybackCursorPosition);
+
+            cancel = true;
+            waveform.Drag(40, 40);
+            Assert.Equal(70 * 441, waveform.PlaybackCursorPosition);
+        }
+    }
+}
