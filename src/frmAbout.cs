@@ -7,6 +7,8 @@ namespace AIAudioPlayer
 	{
 		public frmAbout(string appName, string version)
 		{
+			// Laid out for Segoe UI 9, like frmDeReverb.
+			Font = new Font("Segoe UI", 9F);
 			InitializeComponent();
 
 			lblAppName.Text = appName;

@@ -24,6 +24,8 @@ namespace DeReverbAI
 
 		public frmDeReverb()
 		{
+			// The designer laid the form out for Segoe UI 9, the default font of .NET 6 and later.
+			Font = new Font("Segoe UI", 9F);
 			InitializeComponent();
 
 
