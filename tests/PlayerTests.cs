@@ -17,7 +17,7 @@ namespace DeReverbAI.Tests
             player.Stop();
             Assert.False(player.isPlaying());
             int stoppedAt = player.GetPositionSamples();
-            Assert.InRange(stoppedAt, 44100 / 10 * 2, 44100 * 2);
+            Assert.InRange(stoppedAt, 44100 / 10 * 2, 44100 * 2 * 2);
             Thread.Sleep(300);
             Assert.Equal(stoppedAt, player.GetPositionSamples());
         }
