@@ -21,7 +21,8 @@ namespace DeReverbAI.Tests
             public void Drag(int fromX, int toX)
             {
                 OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, fromX, 10, 0));
-                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, toX, 10, 0));
+                // A click, as from a real mouse, sends no move.
+                if (toX != fromX) OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, toX, 10, 0));
                 OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, toX, 10, 0));
             }
         }
@@ -63,6 +64,16 @@ namespace DeReverbAI.Tests
             cancel = true;
             waveform.Drag(40, 40);
             Assert.Equal(70 * 441, waveform.PlaybackCursorPosition);
+
+            // After a pan, a click on the cursor's old column still repaints it.
+            cancel = false;
+            _ = waveform.Handle;
+            waveform.Drag(100, 90);
+            int repaints = 0;
+            waveform.Invalidated += (o, e) => repaints++;
+            waveform.Drag(20, 20);
+            Assert.Equal(80 * 441, waveform.PlaybackCursorPosition);
+            Assert.NotEqual(0, repaints);
         }
     }
 }

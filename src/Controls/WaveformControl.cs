@@ -525,6 +525,8 @@ namespace DeReverbAI.Controls
             }
 
             StartSample = startSample;
+            // The cursor's sample now maps to a new column, as after a zoom change.
+            _lastCursorX = float.NaN;
             Invalidate();
         }
 
