@@ -65,7 +65,7 @@ namespace DeReverbAI.Tests
             waveform.Drag(40, 40);
             Assert.Equal(70 * 441, waveform.PlaybackCursorPosition);
 
-            // After a pan, a click on the cursor's old column still repaints it.
+            // After a pan, a click on the cursor's old column still repaints it; Invalidated needs a handle.
             cancel = false;
             _ = waveform.Handle;
             waveform.Drag(100, 90);
