@@ -8,11 +8,11 @@ namespace DeReverbAI.Tests
     {
         private class Pcm : IPcmProvider
         {
-            public Pcm(float level) { OriginalPcm = Enumerable.Repeat(level, 441000).ToArray(); }
+            public Pcm(float level, int channels = 1) { OriginalPcm = Enumerable.Repeat(level, 441000 * channels).ToArray(); Channels = channels; }
             public float[] OriginalPcm { get; }
             public float[] ProcessedPcm => OriginalPcm;
             public int SampleRate => 44100;
-            public int Channels => 1;
+            public int Channels { get; }
             public void Dispose() { }
         }
 
@@ -74,6 +74,12 @@ namespace DeReverbAI.Tests
             waveform.Drag(20, 20);
             Assert.Equal(80 * 441, waveform.PlaybackCursorPosition);
             Assert.NotEqual(0, repaints);
+
+            // With stereo the view still follows the mouse: 50 px are 50 * 441 frames of two samples.
+            waveform.Source = new Pcm(0.5f, channels: 2);
+            waveform.StartSample = 0;
+            waveform.Drag(100, 50);
+            Assert.Equal(50 * 441 * 2, waveform.StartSample);
         }
     }
 }

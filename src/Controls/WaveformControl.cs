@@ -507,8 +507,9 @@ namespace DeReverbAI.Controls
 
             // Horizontal distance: pixels → samples
             int dx = e.Location.X - _dragStartPt.X;
-            // Dragging right moves the view back in time; dx pixels shift by dx * SamplesPerPixel.
-            long startSample = _dragStartSample - (dx * SamplesPerPixel);
+            // Dragging right moves the view back in time; dx pixels shift by dx * SamplesPerPixel
+            // frames, which StartSample counts in interleaved samples.
+            long startSample = _dragStartSample - (dx * SamplesPerPixel * (Source?.Channels ?? 1));
 
             // Clamp into valid range
             if (Source != null && ClientSize.Width > 0)
