@@ -159,8 +159,8 @@ public class Player : IDisposable
             lock (this)
             {
                 // Added rather than assigned, so a Seek that ran during the copy is shifted by
-                // toRead instead of being overwritten.
-                _position += toRead;
+                // toRead instead of being overwritten; kept inside the buffer, as Seek keeps it.
+                _position = Math.Min(_position + toRead, _original.Length);
             }
 
             return toRead;
