@@ -69,9 +69,9 @@ namespace DeReverbAI
 					int currentSamples = 0, totalSamples = 0;
 					if(session.GetProcessedSamples(ref currentSamples, ref totalSamples))
 					{
-						// GetProcessedSamples may report a total of zero, which gives NaN or
-						// infinity here; the clamp keeps the bar value inside 0..Maximum.
-						float progress = (float)currentSamples / totalSamples;
+						// GetProcessedSamples may report a total of zero before processing starts;
+						// that counts as no progress, since 0 / 0 gives NaN, which the clamp passes.
+						float progress = totalSamples > 0 ? (float)currentSamples / totalSamples : 0f;
 						progress = Math.Clamp(progress, 0.0f, 1.0f);
 						progressBar1.Value = (int)(progressBar1.Maximum * progress);
 					}
