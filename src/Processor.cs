@@ -26,8 +26,8 @@ namespace DeReverbAI
 
         private int _totalSamples = 0;
         /// <summary>
-        /// Accumulates across ProcessFile calls and includes every copied length, so it can exceed
-        /// the total.
+        /// Restarts with each ProcessFile call and counts the new frames each block reaches, over all
+        /// channels, so it ends at the total.
         /// </summary>
         private int _processedSamples = 0;
         public int Status_GetTotalSamples()
@@ -117,6 +117,7 @@ namespace DeReverbAI
 
             // for progress reporting - in samples
             _totalSamples = OriginalPcm.Length;
+            _processedSamples = 0;
 
             int inputSize = _model.InputSize;
             int outputSize = _model.OutputSize;
@@ -256,7 +257,7 @@ namespace DeReverbAI
                            // the buffer was cleared first.
                            ProcessedPcm[outIdx] += outputBlock[outputStart + j];
                         }
-                        _processedSamples += copyLength;
+                        _processedSamples += lastInput ? framesLeft : hopSize;
 
                         firstBlock = false;
                         if (lastInput) break;
