@@ -3,6 +3,7 @@ using NAudio.Wave;
 using NAudio.Wave.SampleProviders;
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace DeReverbAI
@@ -126,6 +127,8 @@ namespace DeReverbAI
 
         public bool Save(string savePath, int bitrate = 160000)
         {
+            float savePos = 0f;
+            bool locked = false;
             try
             {
                 if (_state != SessionState.Ready)
@@ -134,7 +137,10 @@ namespace DeReverbAI
                 // Exports what the player would play, so the current track choice and mix settings
                 // apply to the file.
                 var provider = _player.WaveProvider;
-                float savePos = _player.GetPositionSecs();
+                // The device reads the provider under its lock, so holding it makes playback wait
+                // while the encoder reads from the shared position.
+                Monitor.Enter(provider, ref locked);
+                savePos = _player.GetPositionSecs();
 
                 // Rewinding shares the playback position; the encoder reads until Read returns 0
                 // at the end.
@@ -162,22 +168,27 @@ namespace DeReverbAI
                         MediaFoundationEncoder.EncodeToAac(provider, savePath, bitrate);
                         break;
 
-                    // This exits before the old position is restored, so playback stays at the
-                    // start.
                     default:
                         _lastError = "Unsupported output format '" + ext + "'";
                         return false;
                 }
 
-                // Restored only on success; if encoding throws, playback remains wherever the
-                // encoder stopped.
-                _player.Seek(savePos, false); // restore old pos
                 return true;
             }
             catch( Exception ex)
             {
                 _lastError = ex.Message;
                 return false;
+            }
+            finally
+            {
+                // Restored on every exit after the rewind, also when the format is refused or
+                // encoding throws.
+                if (locked)
+                {
+                    _player.Seek(savePos, false); // restore old pos
+                    Monitor.Exit(_player.WaveProvider);
+                }
             }
         }
 

@@ -19,12 +19,15 @@ namespace DeReverbAI.Tests
         [Fact]
         public void Save_writes_what_the_player_would_play_as_16_bit_wav()
         {
-            string path = TestAudio.Wav(20000, 2, (f, c) => 0.5f * (float)Math.Sin(f * 0.01 + c));
+            // Thirty seconds, so that playback runs on while the file is written.
+            string path = TestAudio.Wav(30 * 44100, 2, (f, c) => 0.5f * (float)Math.Sin(f * 0.01 + c));
             using var session = TestAudio.Load(path);
+            session.Player!.Start();
             // 16-bit rounding is under 2/32768; the model's added noise is up to 1e-4.
             Assert.InRange(TestAudio.MaxDifference(session.ProcessedPcm!, Saved(session)), 0f, 6.2e-5f);
-            session.Player!.PlayOriginal = true;
+            session.Player.PlayOriginal = true;
             Assert.InRange(TestAudio.MaxDifference(session.OriginalPcm!, Saved(session)), 0f, 6.2e-5f);
+            Assert.True(session.Player.isPlaying());
         }
 
         [Fact]
