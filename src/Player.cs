@@ -116,7 +116,7 @@ public class Player : IDisposable
             }
 
             long remaining = source.Length - pos;
-            // At or past the end this is 0, so nothing is copied and the whole request becomes
+            // At the end this is 0, so nothing is copied and the whole request becomes
             // silence.
             int toRead = (int)Math.Min(sampleCount, remaining);
             int readPos = (int)pos;
