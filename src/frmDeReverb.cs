@@ -9,15 +9,15 @@ namespace DeReverbAI
 		public readonly string AppName = "Contoso Labs DeReverb AI";
 		public readonly string Version = "0.1";
 		/// <summary>
-		/// Display zoom in milliseconds per pixel, not samples; converted to samples per pixel for
-		/// the loaded file's sample rate when applied to the waveform.
+		/// Display zoom in milliseconds per pixel; converted to samples per pixel for the loaded
+		/// file's sample rate when applied to the waveform.
 		/// </summary>
-		public double SamplesPerPixel = 50;
+		public double MsPerPixel = 50;
 
 		public Session? session = null; 
 
-		private double _SamplesPerPixel_min = 12.5;
-		private double _SamplesPerPixel_max = 400;
+		private double _MsPerPixel_min = 12.5;
+		private double _MsPerPixel_max = 400;
 
 		private AIAudioPlayer.ML.OpenVINOModelWrapper? _model = null;
 
@@ -116,7 +116,7 @@ namespace DeReverbAI
 		/// </summary>
 		private int _get_samplesPerPixel_for_session()
 		{
-			return (int)(SamplesPerPixel /1000.0 * (session!.SampleRate));
+			return (int)(MsPerPixel /1000.0 * (session!.SampleRate));
 		}
 
 		private void SessionClose()
@@ -185,13 +185,13 @@ namespace DeReverbAI
 		private void btnZoomIn_Click(object sender, EventArgs e)
 		{
 			// Halving milliseconds per pixel zooms in, within the 12.5 to 400 ms range.
-			SamplesPerPixel = Math.Clamp((SamplesPerPixel / 2), _SamplesPerPixel_min, _SamplesPerPixel_max);
+			MsPerPixel = Math.Clamp((MsPerPixel / 2), _MsPerPixel_min, _MsPerPixel_max);
 			waveformControl1.SamplesPerPixel = _get_samplesPerPixel_for_session();
 		}
 
 		private void btnZoomOut_Click(object sender, EventArgs e)
 		{
-			SamplesPerPixel = Math.Clamp((SamplesPerPixel *2), _SamplesPerPixel_min, _SamplesPerPixel_max);
+			MsPerPixel = Math.Clamp((MsPerPixel *2), _MsPerPixel_min, _MsPerPixel_max);
 			waveformControl1.SamplesPerPixel = _get_samplesPerPixel_for_session();
 		}
 
