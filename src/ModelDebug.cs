@@ -14,7 +14,7 @@ namespace DeReverbAI
         /// <summary>
         /// A value above 0 sleeps each call for that many milliseconds to slow processing.
         /// </summary>
-        private int debud_blockThread_ms = 0;
+        private int debug_blockThread_ms = 0;
 
         private bool debug_use_gainfactor = true;
         private int debug_mul_counter = 0;
@@ -32,9 +32,9 @@ namespace DeReverbAI
                 throw new Exception("Incorrect input size"); 
             }
             // simulate long processing times
-            if (debud_blockThread_ms > 0)
+            if (debug_blockThread_ms > 0)
             {
-                System.Threading.Thread.Sleep(debud_blockThread_ms);
+                System.Threading.Thread.Sleep(debug_blockThread_ms);
             }
 
             if( debug_use_gainfactor )
