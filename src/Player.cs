@@ -264,7 +264,7 @@ public class Player : IDisposable
 
     public float GetPositionSecs()
     {
-        return (float)_waveProvider.Position / (float)(_pcmProvider.SampleRate * _pcmProvider.Channels);
+        return (float)_waveProvider.Position / (_pcmProvider.SampleRate * _pcmProvider.Channels);
     }
 
     public int GetPositionSamples()

@@ -62,7 +62,7 @@ namespace DeReverbAI
 		{
 			if(session!=null)
 			{
-				lblLoadStatus.Text = session.Status?.ToString();
+				lblLoadStatus.Text = session.Status;
 				Session.SessionState state = session.GetSessionState();
 				if (state == Session.SessionState.Processing)
 				{
@@ -76,7 +76,7 @@ namespace DeReverbAI
 						progressBar1.Value = (int)(progressBar1.Maximum * progress);
 					}
 				}
-				else if((int)state > (int)Session.SessionState.Processing)
+				else if(state > Session.SessionState.Processing)
 				{
 					tmrLoad.Enabled = false;
 					if(state == Session.SessionState.Ready)
@@ -148,7 +148,7 @@ namespace DeReverbAI
 				// gives frames before dividing by the sample rate. This is integer division, so
 				// the fraction is dropped before the float conversion.
 				float currSeconds = waveformControl1.PlaybackCursorPosition / session.Channels;
-				currSeconds /= (float)session.SampleRate;
+				currSeconds /= session.SampleRate;
 				lblPlaybackPosition.Text = "Position: " + FormatTime(currSeconds);
 			}
 		}
@@ -209,7 +209,7 @@ namespace DeReverbAI
 
 		private void trkAddNoise_Scroll(object sender, EventArgs e)
 		{			
-			float factor = (float)trkAddNoise.Value / (float)trkAddNoise.Maximum;
+			float factor = (float)trkAddNoise.Value / trkAddNoise.Maximum;
 			// Slider position maps to a factor from 0 to 0.5; at zero the removed noise is
 			// switched off entirely.
 			session!.Player!.AddRemovedNoise = factor>0;
