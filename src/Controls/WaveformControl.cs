@@ -435,7 +435,7 @@ namespace DeReverbAI.Controls
             float[] pcm,
             int first,
             int last,
-            int ch)
+            int channels)
         {
             for (int i = first; i <= last; i++)
             {
@@ -443,7 +443,7 @@ namespace DeReverbAI.Controls
                 // per cache lifetime.
                 if (cache[i] < 0)
                 {
-                    cache[i] = ComputeBlockPeak(pcm, i, ch);
+                    cache[i] = ComputeBlockPeak(pcm, i, channels);
                 }
             }
         }
@@ -451,19 +451,19 @@ namespace DeReverbAI.Controls
         /// <summary>
         /// Compute the peak value for a single pixel column.
         /// </summary>
-        private float ComputeBlockPeak(float[] pcm, int bi, int ch)
+        private float ComputeBlockPeak(float[] pcm, int bi, int channels)
         {
             // Frame range of the block; the last block may be shorter than SamplesPerPixel.
             int s = bi * SamplesPerPixel;
-            int e = Math.Min(pcm.Length / ch, s + SamplesPerPixel);
+            int e = Math.Min(pcm.Length / channels, s + SamplesPerPixel);
             float m = 0f;
             for (int i = s; i < e; i++)
             {
                 // Takes the maximum absolute value over all channels, so one column shows every
                 // channel.
-                for (int k = 0; k < ch; k++)
+                for (int k = 0; k < channels; k++)
                 {
-                    float v = Math.Abs(pcm[(i * ch) + k]);
+                    float v = Math.Abs(pcm[(i * channels) + k]);
                     if (v > m)
                     {
                         m = v;
