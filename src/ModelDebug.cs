@@ -19,7 +19,7 @@ namespace DeReverbAI
         private bool debug_use_gainfactor = true;
         private int debug_mul_counter = 0;
         /// <summary>
-        /// Per-call gains cycled by the counter below; the mask keeps it in 0..3, matching these
+        /// Per-call gains cycled by the counter above; the mask keeps it in 0..3, matching these
         /// four entries.
         /// </summary>
         float[] debugMul = new float[] { 1.0f, 0.25f, 0.25f, 1.0f };

@@ -48,7 +48,7 @@ public class Player : IDisposable
     }
 
     /// <summary>
-    /// A value of 0 here means the mix is skipped entirely and the processed buffer is played as
+    /// False here means the mix is skipped entirely and the processed buffer is played as
     /// is.
     /// </summary>
     private bool _addRemovedNoise = false;  // take the noise which was taken out and add it again
